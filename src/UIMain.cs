@@ -181,8 +181,8 @@ public class UIMain : BaseView
     public void OnHCTweenForMain(int index)
     {
         TopBox.transform.position = TopBox.Form;
-        // BottomBox is also moved to TopBox's start point, and then both tweens play forward.
-        BottomBox.transform.position = TopBox.Form;
+        // Each box starts from its own start point, and then both tweens play forward.
+        BottomBox.transform.position = BottomBox.Form;
         TopBox.PlayForward();
         BottomBox.PlayForward();
     }

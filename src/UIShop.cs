@@ -103,6 +103,11 @@ public class UIShop : BaseView
     #region HCTween
     public void OnHCTweenForShop(int index)
     {
+        foreach (HCTweenRectTranPosition itemTween in item)
+        {
+            itemTween.transform.position = itemTween.Form;
+            itemTween.PlayForward();
+        }
     }
     #endregion
     /// <summary>

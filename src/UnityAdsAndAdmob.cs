@@ -143,7 +143,7 @@ public class UnityAdsAndAdmob : MonoBehaviour
     }
     #endregion
     #region 视频
-    public void ShowExtraVedio(Action finish, Action fail, int adPlace)
+    public void ShowExtraVedio(Action finish, Action fail, int adPlace = 0)
     {
         Debug.LogError("--------------------------------播放视频--------------------------");
         hasVedioPlay = true;
