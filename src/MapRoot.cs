@@ -39,6 +39,8 @@ public class MapRoot : MonoBehaviour
 
     public void GoHomeInit()
     {
+        // Home leaves the battle, whether from the pause panel or the result panel.
+        mGameData.mGameModel = GameModel.UILevel;
         shootGun.ReSetGun();
         CurrentSequence = 0;
         levelBuilder.builtLevel = 0;

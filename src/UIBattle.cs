@@ -24,6 +24,8 @@ public class UIBattle : BaseView
     public override void OnEnter()
     {
         base.OnEnter();
+        // The pause and shop buttons hide the props bar; a battle entered again shows it.
+        propGameObj.SetActive(true);
         InitPropCount();
     }
 

@@ -72,7 +72,11 @@ public static class Player
         else if (!button.interactable)
             Console.WriteLine(path + " can't be used now");
         else
+        {
+            // A tap takes a frame.
             button.onClick.Invoke();
+            Engine.Frame(FrameTime);
+        }
     }
 
     private static void Call(string objectName, string methodName)

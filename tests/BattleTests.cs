@@ -104,6 +104,9 @@ public class BattleTests : GameTest
         Assert.True(Shown("UIMain") && Shown("MapRoot/HomeView"));
         Assert.False(Shown("UISetting") || Shown("UIMusic"));
         Assert.Equal(1, Time.timeScale);
+        Assert.NotEqual(GameModel.LevelBattle, mGameData.mGameModel);
+        StartLevel();
+        Assert.True(Shown("UIBattle/Props"));
     }
 
     [Fact]
