@@ -249,23 +249,18 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => int.TryParse(GetString(key, null), out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => SetString(key, value.ToString());
 
-        public static string GetString(string key, string defaultValue = "")
+        private static Dictionary<string, string> Values
         {
-            if (values == null) Load();
-            return values.TryGetValue(key, out string v) ? v : defaultValue;
+            get
+            {
+                if (values == null) Load();
+                return values;
+            }
         }
 
-        public static void SetString(string key, string value)
-        {
-            if (values == null) Load();
-            values[key] = value;
-        }
-
-        public static void Save()
-        {
-            if (values == null) Load();
-            File.WriteAllLines(file, values.Select(p => p.Key + "\t" + p.Value));
-        }
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
+        public static void SetString(string key, string value) => Values[key] = value;
+        public static void Save() => File.WriteAllLines(file, Values.Select(p => p.Key + "\t" + p.Value));
 
         public static void DeleteAll()
         {

@@ -17,7 +17,7 @@ public abstract class GameTest
 {
     // mGameData as the program starts with it, taken before any test changes it.
     private static readonly Dictionary<FieldInfo, object> startData =
-        typeof(mGameData).GetFields().ToDictionary(f => f, f => f.GetValue(null) is int[] a ? a.Clone() : f.GetValue(null));
+        typeof(mGameData).GetFields().ToDictionary(f => f, f => Copy(f.GetValue(null)));
 
     private readonly StringWriter output = new StringWriter();
 
@@ -30,11 +30,14 @@ public abstract class GameTest
 
     protected string Output => output.ToString();
 
+    // The prop counts are an array that the game changes in place.
+    private static object Copy(object value) => value is int[] counts ? counts.Clone() : value;
+
     /// <summary>A new start of the program: fresh game state, the saved data read again.</summary>
     protected static void NewStart()
     {
         foreach (KeyValuePair<FieldInfo, object> field in startData)
-            field.Key.SetValue(null, field.Value is int[] a ? a.Clone() : field.Value);
+            field.Key.SetValue(null, Copy(field.Value));
         Scene.Load();
         Wait(0.1f);
     }
