@@ -39,27 +39,29 @@ public class UIMain : BaseView
     public override void OnEnter()
     {
         base.OnEnter();
-        GetlineTime();
         // aldreadySign is cleared by GetlineTime's callback when the server date differs from
-        // GiftTime; if that callback has not run yet, this check sees the old value.
-        if (mGameData.aldreadySign == false)
+        // GiftTime, so it is checked once the server time has answered.
+        GetlineTime(() =>
         {
-            giftGameBbj.SetActive(true);
-            // Set and saved before the popup is closed, so leaving the menu early still counts
-            // today's gift as shown.
-            mGameData.aldreadySign = true;
-            // After 1 second the gift popup slides in; 0.7 seconds after that the free-gift button
-            // is hidden so it cannot be pressed while the popup is open.
-            GameController._instance.mLogicScheduler.Schedule(() =>
+            if (mGameData.aldreadySign == false)
             {
-                GiftHtc.PlayForward();
+                giftGameBbj.SetActive(true);
+                // Set and saved before the popup is closed, so leaving the menu early still
+                // counts today's gift as shown.
+                mGameData.aldreadySign = true;
+                // After 1 second the gift popup slides in; 0.7 seconds after that the free-gift
+                // button is hidden so it cannot be pressed while the popup is open.
                 GameController._instance.mLogicScheduler.Schedule(() =>
                 {
-                    vedioButton.gameObject.SetActive(false);
-                }, 0.7f);
-            }, 1);
-            DataManager.SavePlayerData();
-        }
+                    GiftHtc.PlayForward();
+                    GameController._instance.mLogicScheduler.Schedule(() =>
+                    {
+                        vedioButton.gameObject.SetActive(false);
+                    }, 0.7f);
+                }, 1);
+                DataManager.SavePlayerData();
+            }
+        });
     }
 
     void Awake()
@@ -169,9 +171,9 @@ public class UIMain : BaseView
             UnityAdsAndAdmob._ins.ShowExtraVedio(new Action(() =>
             {
                 // Watching the ad doubles the sign-in gift: index 2 gives 4 of each prop. The
-                // popup closes even if the ad is not finished.
+                // popup closes even if the ad is not finished, and then the plain gift is given.
                 GetRewardAfterSignIn(2);
-            }), new Action(() => { }));
+            }), new Action(() => { GetRewardAfterSignIn(1); }));
             vedioButton.gameObject.SetActive(true);
             giftGameBbj.SetActive(false);
             mGameData.isAlreadyPress = false;
@@ -407,7 +409,7 @@ public class UIMain : BaseView
         });
     }
 
-    void GetlineTime()
+    void GetlineTime(Action answered)
     {
         GameController._instance._webRequestMonitor.GetGMTUniversalTime(null, (dateStr) =>
         {
@@ -418,6 +420,7 @@ public class UIMain : BaseView
                 mGameData.aldreadySign = false;
                 mGameData.GiftTime = today;
             }
+            answered();
         });
     }
 
@@ -439,7 +442,7 @@ public class UIMain : BaseView
     // 转换日期格式并返回
     public string CaculateGMTTime()
     {
-        System.DateTime TIME = new System.DateTime(year, mouth, day, hour, min, sec);
+        System.DateTime TIME = new System.DateTime(year, mouth, day, hour, min, sec, DateTimeKind.Utc);
         string time = ToGMTString(TIME);
         return time;
     }
@@ -447,8 +450,8 @@ public class UIMain : BaseView
     // 转换的工具
     public static string ToGMTString(DateTime dt)
     {
-        // Uses the DateTime's Kind; an Unspecified value is treated as local time. The output uses
-        // the current culture's default format.
+        // Uses the DateTime's Kind; an Unspecified value is treated as local time, so the server
+        // time is made as UTC. The output uses the current culture's default format.
         return dt.ToUniversalTime().ToString();
     }
 }

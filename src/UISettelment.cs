@@ -192,8 +192,8 @@ public class UISettelment : BaseView
     private void JudgeEvaluate()
     {
         // Once aldreadyAccess is set, no prompt is ever shown again. Indices 4 and 14 (levels 5
-        // and 15) and any index above 19 trigger a prompt. Above 19, one shown prompt sets
-        // aldreadyAccess.
+        // and 15) and any index above 19 trigger a prompt. Above 19, a prompt shown for that level
+        // sets aldreadyAccess. A held-back prompt takes the place of the win's own.
         if (!mGameData.aldreadyAccess)
         {
             if (evaluateCount > 0)//计数器+1的时候还没有好评允许弹，继续下一关
@@ -201,7 +201,7 @@ public class UISettelment : BaseView
                 evaluateCount = 0;
                 GameController._instance.OpenUIEvaluatePanel();
             }
-            if (mGameData.currentLevel == 4 || mGameData.currentLevel == 14 || mGameData.currentLevel > 19)
+            else if (mGameData.currentLevel == 4 || mGameData.currentLevel == 14 || mGameData.currentLevel > 19)
             {
                 if (mGameData.isHasAccess)
                 {
@@ -252,7 +252,8 @@ public class UISettelment : BaseView
     private void Again()
     {
         //埋点 挑战失败
-        UnityAdsAndAdmob.GADesignEvent(15, new string[] { "GamingAfter15_Lose", "Click_Restart" });
+        if (!isNext)
+            UnityAdsAndAdmob.GADesignEvent(15, new string[] { "GamingAfter15_Lose", "Click_Restart" });
 
         GameController._instance.pm.CloseCurrentPanel();
         GameController._instance.OpenUIBattle();

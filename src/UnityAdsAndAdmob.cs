@@ -83,8 +83,8 @@ public class UnityAdsAndAdmob : MonoBehaviour
     {
         // This calls the named Java method on the current Unity activity, so it only works on
         // Android.
-        AndroidJavaClass currentActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = currentActivityClass.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass currentActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = currentActivityClass.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call(Funcname, args);
     }
 

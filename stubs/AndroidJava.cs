@@ -5,10 +5,11 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string className;
         public AndroidJavaObject(string className) { this.className = className; }
+        public void Dispose() { }
 
         public void Call(string methodName, params object[] args)
         {

@@ -184,7 +184,7 @@ public class MenuTests : GameTest
     {
         UIMain menu = Panels.uiMain;
         (menu.year, menu.mouth, menu.day, menu.hour, menu.min, menu.sec) = (2024, 3, 7, 5, 6, 7);
-        Assert.Equal(UIMain.ToGMTString(new DateTime(2024, 3, 7, 5, 6, 7)), menu.CaculateGMTTime());
+        Assert.Equal(UIMain.ToGMTString(new DateTime(2024, 3, 7, 5, 6, 7, DateTimeKind.Utc)), menu.CaculateGMTTime());
     }
 
     [Fact]
