@@ -129,10 +129,10 @@ public class UIMain : BaseView
             vedioImage.material.EnableKeyword("IMAGE_GREY_ON");
             // The reward is granted only through the first callback; the second callback does
             // nothing.
-            UnityAdsAndAdmob._ins.ShowExtraVedio(new Action(() =>
+            UnityAdsAndAdmob._ins.ShowExtraVedio(() =>
             {
                 GetRewardAfterVadio();
-            }), new Action(() => { }));
+            }, () => { });
             mGameData.isAlreadyPress = false;
         }, mGameData.speed);
     }
@@ -168,12 +168,12 @@ public class UIMain : BaseView
         mGameData.isAlreadyPress = true;
         GameController._instance.mLogicScheduler.Schedule(() =>
         {
-            UnityAdsAndAdmob._ins.ShowExtraVedio(new Action(() =>
+            UnityAdsAndAdmob._ins.ShowExtraVedio(() =>
             {
                 // Watching the ad doubles the sign-in gift: index 2 gives 4 of each prop. The
                 // popup closes even if the ad is not finished, and then the plain gift is given.
                 GetRewardAfterSignIn(2);
-            }), new Action(() => { GetRewardAfterSignIn(1); }));
+            }, () => { GetRewardAfterSignIn(1); });
             vedioButton.gameObject.SetActive(true);
             giftGameBbj.SetActive(false);
             mGameData.isAlreadyPress = false;
@@ -442,7 +442,7 @@ public class UIMain : BaseView
     // 转换日期格式并返回
     public string CaculateGMTTime()
     {
-        System.DateTime TIME = new System.DateTime(year, mouth, day, hour, min, sec, DateTimeKind.Utc);
+        DateTime TIME = new DateTime(year, mouth, day, hour, min, sec, DateTimeKind.Utc);
         string time = ToGMTString(TIME);
         return time;
     }

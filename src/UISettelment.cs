@@ -21,8 +21,8 @@ public class UISettelment : BaseView
     public GameObject victoryEffect;
     private GameObject victoryTitle;//胜利艺术字
 
-    public UnityEngine.UI.Button propRewardButton;
-    public UnityEngine.UI.Image vedioImage;
+    public Button propRewardButton;
+    public Image vedioImage;
     /// <summary>
     /// Counts evaluation prompts held back while isHasAccess was false. The next win then opens the
     /// panel whatever its level.
@@ -159,7 +159,7 @@ public class UISettelment : BaseView
             mGameData.MaxLevel = mGameData.MaxLevel + 1;
         // Unlocks the next entry only if one exists. With 30 levels, clearing index 29 unlocks
         // nothing, which keeps the _LevelItems index in range.
-        if (mGameData.currentLevel < ((MapRoot)GameController._instance.mapRoot).levelBuilder.LevelDBPlist.Count - 1)//动态限定当前关最大数
+        if (mGameData.currentLevel < GameController._instance.mapRoot.levelBuilder.LevelDBPlist.Count - 1)//动态限定当前关最大数
             DataManager._LevelItems[mGameData.currentLevel + 1].islock = false;
         UnityAdsAndAdmob._ins.unlockOverLevel();
         JudgeEvaluate();
@@ -278,9 +278,9 @@ public class UISettelment : BaseView
                 // Moves one level forward but never past the last entry. With 30 levels the index
                 // stays at 29.
                 mGameData.currentLevel++;
-                if (mGameData.currentLevel > ((MapRoot)GameController._instance.mapRoot).levelBuilder.LevelDBPlist.Count - 1)//动态限定当前关最大数
-                    mGameData.currentLevel = ((MapRoot)GameController._instance.mapRoot).levelBuilder.LevelDBPlist.Count - 1;
-                ((MapRoot)GameController._instance.mapRoot).levelBuilder.OnInitLevelData(mGameData.currentLevel + 1);
+                if (mGameData.currentLevel > GameController._instance.mapRoot.levelBuilder.LevelDBPlist.Count - 1)//动态限定当前关最大数
+                    mGameData.currentLevel = GameController._instance.mapRoot.levelBuilder.LevelDBPlist.Count - 1;
+                GameController._instance.mapRoot.levelBuilder.OnInitLevelData(mGameData.currentLevel + 1);
             });
             // Cleared right away, not inside the callback, so the next call takes the restart
             // branch.

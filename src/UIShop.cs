@@ -14,7 +14,7 @@ public class UIShop : BaseView
     public Button[] shopItem;
     public Image[] ItemSprite;
     private Image BGImage;
-    public UnityEngine.UI.Image vedioImage;//看视频获取道具材质
+    public Image vedioImage;//看视频获取道具材质
     #endregion
     public HCTweenRectTranPosition[] item;
 
@@ -117,7 +117,7 @@ public class UIShop : BaseView
     private void BuyShopItem(int index)
     {
         SoundManager.Instance.PlayClickButtonAudio();
-        UnityEngine.Debug.LogError("购买商品:" + index);
+        Debug.LogError("购买商品:" + index);
         switch (index)
         {
             case 0:
