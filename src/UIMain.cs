@@ -343,16 +343,12 @@ public class UIMain : BaseView
 
     public void OnOneAwardTips(int itemNum, Sprite ItemSprite, int ItemNum)
     {
-        Sprite[] m_itemSprites = new Sprite[] { ItemSprite };
-        int[] m_ItemNums = new int[] { ItemNum };
-        GameController._instance.OpenUIAwardTip(itemNum, m_itemSprites, m_ItemNums);
+        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite }, new int[] { ItemNum });
     }
 
     public void OnTwoAwardTips(int itemNum, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
     {
-        Sprite[] m_itemSprites = new Sprite[] { ItemSprite, ItemSprite2 };
-        int[] m_ItemNums = new int[] { ItemNum, ItemNum2 };
-        GameController._instance.OpenUIAwardTip(itemNum, m_itemSprites, m_ItemNums);
+        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
     }
 
     public void GetRewardAfterVadio()
@@ -442,9 +438,7 @@ public class UIMain : BaseView
     // 转换日期格式并返回
     public string CaculateGMTTime()
     {
-        DateTime TIME = new DateTime(year, mouth, day, hour, min, sec, DateTimeKind.Utc);
-        string time = ToGMTString(TIME);
-        return time;
+        return ToGMTString(new DateTime(year, mouth, day, hour, min, sec, DateTimeKind.Utc));
     }
 
     // 转换的工具

@@ -195,14 +195,10 @@ public class UIShop : BaseView
     /// </summary>
     public void OnOneAwardTips(int itemNum, Sprite ItemSprite, int ItemNum)
     {
-        Sprite[] temp = new Sprite[] { ItemSprite };
-        int[] temp2 = new int[] { ItemNum };
-        GameController._instance.OpenUIAwardTip(itemNum, temp, temp2);
+        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite }, new int[] { ItemNum });
     }
     public void OnTwoAwardTips(int itemNum, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
     {
-        Sprite[] temp = new Sprite[] { ItemSprite, ItemSprite2 };
-        int[] temp2 = new int[] { ItemNum, ItemNum2 };
-        GameController._instance.OpenUIAwardTip(itemNum, temp, temp2);
+        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
     }
 }
