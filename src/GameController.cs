@@ -69,10 +69,10 @@ public class GameController : MonoBehaviour
         pm.OpenPanel(pm.uISetting);
     }
 
-    public void OpenUIAwardTip(int itemNum, Sprite[] sprites, int[] nums)
+    public void OpenUIAwardTip(int itemCount, Sprite[] sprites, int[] nums)
     {
         pm.OpenPanel(pm.uIAwardTip);
-        pm.uIAwardTip.ShowAward(itemNum, sprites, nums);
+        pm.uIAwardTip.ShowAward(itemCount, sprites, nums);
     }
 
     public void OpenUIEvaluatePanel()

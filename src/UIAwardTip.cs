@@ -18,12 +18,12 @@ public class UIAwardTip : BaseView
         okButton.onClick.AddListener(GameController._instance.pm.CloseCurrentPanel);
     }
 
-    public void ShowAward(int itemNum, Sprite[] sprites, int[] nums)
+    public void ShowAward(int itemCount, Sprite[] sprites, int[] nums)
     {
         for (int i = 0; i < items.Length; i++)
         {
-            items[i].gameObject.SetActive(i < itemNum);
-            if (i < itemNum)
+            items[i].gameObject.SetActive(i < itemCount);
+            if (i < itemCount)
             {
                 items[i].sprite = sprites[i];
                 itemNums[i].text = "x" + nums[i];

@@ -39,9 +39,9 @@ public class UIMain : BaseView
     public override void OnEnter()
     {
         base.OnEnter();
-        // aldreadySign is cleared by GetlineTime's callback when the server date differs from
+        // aldreadySign is cleared by GetOnlineTime's callback when the server date differs from
         // GiftTime, so it is checked once the server time has answered.
-        GetlineTime(() =>
+        GetOnlineTime(() =>
         {
             if (mGameData.aldreadySign == false)
             {
@@ -341,14 +341,14 @@ public class UIMain : BaseView
         }
     }
 
-    public void OnOneAwardTips(int itemNum, Sprite ItemSprite, int ItemNum)
+    public void OnOneAwardTips(int itemCount, Sprite ItemSprite, int ItemNum)
     {
-        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite }, new int[] { ItemNum });
+        GameController._instance.OpenUIAwardTip(itemCount, new Sprite[] { ItemSprite }, new int[] { ItemNum });
     }
 
-    public void OnTwoAwardTips(int itemNum, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
+    public void OnTwoAwardTips(int itemCount, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
     {
-        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
+        GameController._instance.OpenUIAwardTip(itemCount, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
     }
 
     public void GetRewardAfterVadio()
@@ -372,10 +372,10 @@ public class UIMain : BaseView
 
     public void CaculateTime()
     {
-        LoadReques();
+        LoadRequest();
     }
 
-    void LoadReques()
+    void LoadRequest()
     {
         // Each new server date shows the gift popup once and records the date in GiftTime. The
         // player data is saved on every response.
@@ -405,7 +405,7 @@ public class UIMain : BaseView
         });
     }
 
-    void GetlineTime(Action answered)
+    void GetOnlineTime(Action answered)
     {
         GameController._instance._webRequestMonitor.GetGMTUniversalTime(null, (dateStr) =>
         {

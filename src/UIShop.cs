@@ -191,14 +191,14 @@ public class UIShop : BaseView
         DataManager.SavePlayerData();
     }
     /// <summary>
-    /// itemNum is the number of entries shown. ItemNum is that entry's quantity.
+    /// itemCount is the number of entries shown. ItemNum is that entry's quantity.
     /// </summary>
-    public void OnOneAwardTips(int itemNum, Sprite ItemSprite, int ItemNum)
+    public void OnOneAwardTips(int itemCount, Sprite ItemSprite, int ItemNum)
     {
-        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite }, new int[] { ItemNum });
+        GameController._instance.OpenUIAwardTip(itemCount, new Sprite[] { ItemSprite }, new int[] { ItemNum });
     }
-    public void OnTwoAwardTips(int itemNum, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
+    public void OnTwoAwardTips(int itemCount, Sprite ItemSprite, Sprite ItemSprite2, int ItemNum, int ItemNum2)
     {
-        GameController._instance.OpenUIAwardTip(itemNum, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
+        GameController._instance.OpenUIAwardTip(itemCount, new Sprite[] { ItemSprite, ItemSprite2 }, new int[] { ItemNum, ItemNum2 });
     }
 }

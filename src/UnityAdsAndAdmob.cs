@@ -105,10 +105,10 @@ public class UnityAdsAndAdmob : MonoBehaviour
         if (hasBanner == 1)
         {
             Debug.LogError("--------------------------------显示banner--------------------------");
-            JsonObject goodsJson = new JsonObject();
-            goodsJson.Add("adType", 0);
-            goodsJson.Add("adPlace", adPlace);
-            showAds(goodsJson.ToString());
+            JsonObject adJson = new JsonObject();
+            adJson.Add("adType", 0);
+            adJson.Add("adPlace", adPlace);
+            showAds(adJson.ToString());
         }
     }
 
@@ -135,10 +135,10 @@ public class UnityAdsAndAdmob : MonoBehaviour
             }
             Debug.LogError("--------------------------------播放插屏--------------------------");
             hasVedioPlay = true;
-            JsonObject goodsJson = new JsonObject();
-            goodsJson.Add("adType", 1);
-            goodsJson.Add("adPlace", adPlace);
-            showAds(goodsJson.ToString());
+            JsonObject adJson = new JsonObject();
+            adJson.Add("adType", 1);
+            adJson.Add("adPlace", adPlace);
+            showAds(adJson.ToString());
         }
     }
     #endregion
@@ -154,19 +154,19 @@ public class UnityAdsAndAdmob : MonoBehaviour
         // pending.
         _Finished = finish;
         _Failed = fail;
-        JsonObject goodsJson = new JsonObject();
-        goodsJson.Add("adType", 2);
-        goodsJson.Add("adPlace", adPlace);
-        showAds(goodsJson.ToString());
+        JsonObject adJson = new JsonObject();
+        adJson.Add("adType", 2);
+        adJson.Add("adPlace", adPlace);
+        showAds(adJson.ToString());
     }
     
     #endregion
 
     
 
-    public void showAds(string goodsName)
+    public void showAds(string json)
     {
-        RequFunc("showAds", goodsName);
+        RequFunc("showAds", json);
     }
     public void isLoaded(int adPlace)
     {
@@ -179,10 +179,10 @@ public class UnityAdsAndAdmob : MonoBehaviour
 
     public static void CloseBanner()
     {
-        JsonObject goodsJson = new JsonObject();
-        goodsJson.Add("adType", 0);
+        JsonObject adJson = new JsonObject();
+        adJson.Add("adType", 0);
         Debug.LogError("关闭banner");
-        closeAds(goodsJson.ToString());
+        closeAds(adJson.ToString());
     }
 
     public void JudgeHasVedio(Action loadFinish,Action loadFail)
@@ -228,10 +228,10 @@ public class UnityAdsAndAdmob : MonoBehaviour
     public void VedioControllerState(string json)
     {
         JsonObject admobJson = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(json);
-        int reqID = admobJson.GetInt("reward");
+        int reward = admobJson.GetInt("reward");
         // Code 0 runs the fail callback, while 1 and 2 both run the finish callback. Any other
         // value runs neither.
-        switch (reqID)
+        switch (reward)
         {
             case 0:
                 if (_Failed != null) { _Failed(); }
